@@ -136,6 +136,89 @@ public class main : CompiledModule {
 	static int symbol_MessageBox;
 	public static SymbolId[] ExtraKeysCache;
 
+	static main() {
+		symbol_AddReferenceByPartialName = SymbolTable.StringToId("AddReferenceByPartialName").Id;
+		symbol_Text = SymbolTable.StringToId("Text").Id;
+		symbol_Size = SymbolTable.StringToId("Size").Id;
+		symbol_Location = SymbolTable.StringToId("Location").Id;
+		symbol_Controls = SymbolTable.StringToId("Controls").Id;
+		symbol_Add = SymbolTable.StringToId("Add").Id;
+		symbol_Width = SymbolTable.StringToId("Width").Id;
+		symbol_DropDownList = SymbolTable.StringToId("DropDownList").Id;
+		symbol_DropDownStyle = SymbolTable.StringToId("DropDownStyle").Id;
+		symbol_Items = SymbolTable.StringToId("Items").Id;
+		symbol_SelectedItem = SymbolTable.StringToId("SelectedItem").Id;
+		symbol_ShowDialog = SymbolTable.StringToId("ShowDialog").Id;
+		symbol_FileName = SymbolTable.StringToId("FileName").Id;
+		symbol_close = SymbolTable.StringToId("close").Id;
+		symbol_find = SymbolTable.StringToId("find").Id;
+		symbol_lower = SymbolTable.StringToId("lower").Id;
+		symbol_Show = SymbolTable.StringToId("Show").Id;
+		symbol_Click = SymbolTable.StringToId("Click").Id;
+		symbol_Run = SymbolTable.StringToId("Run").Id;
+		symbol_clr = SymbolTable.StringToId("clr").Id;
+		symbol_XBoxes = SymbolTable.StringToId("XBoxes").Id;
+		symbol_XLabels = SymbolTable.StringToId("XLabels").Id;
+		symbol_BoxWidth = SymbolTable.StringToId("BoxWidth").Id;
+		symbol_GetY = SymbolTable.StringToId("GetY").Id;
+		symbol_MainForm = SymbolTable.StringToId("MainForm").Id;
+		symbol_Form = SymbolTable.StringToId("Form").Id;
+		symbol_font = SymbolTable.StringToId("font").Id;
+		symbol_Font = SymbolTable.StringToId("Font").Id;
+		symbol_ExecuteButton = SymbolTable.StringToId("ExecuteButton").Id;
+		symbol_Button = SymbolTable.StringToId("Button").Id;
+		symbol_Point = SymbolTable.StringToId("Point").Id;
+		symbol_FilenameBox = SymbolTable.StringToId("FilenameBox").Id;
+		symbol_TextBox = SymbolTable.StringToId("TextBox").Id;
+		symbol_FilenameLabel = SymbolTable.StringToId("FilenameLabel").Id;
+		symbol_Label = SymbolTable.StringToId("Label").Id;
+		symbol_FileOpenButton = SymbolTable.StringToId("FileOpenButton").Id;
+		symbol_TitleBox = SymbolTable.StringToId("TitleBox").Id;
+		symbol_TitleLabel = SymbolTable.StringToId("TitleLabel").Id;
+		symbol_AuthorBox = SymbolTable.StringToId("AuthorBox").Id;
+		symbol_AuthorLabel = SymbolTable.StringToId("AuthorLabel").Id;
+		symbol_OutputFilenameBox = SymbolTable.StringToId("OutputFilenameBox").Id;
+		symbol_OutputFilenameLabel = SymbolTable.StringToId("OutputFilenameLabel").Id;
+		symbol_FontBox = SymbolTable.StringToId("FontBox").Id;
+		symbol_ComboBox = SymbolTable.StringToId("ComboBox").Id;
+		symbol_ComboBoxStyle = SymbolTable.StringToId("ComboBoxStyle").Id;
+		symbol_fonts = SymbolTable.StringToId("fonts").Id;
+		symbol_FontLabel = SymbolTable.StringToId("FontLabel").Id;
+		symbol_JustifiedBox = SymbolTable.StringToId("JustifiedBox").Id;
+		symbol_options = SymbolTable.StringToId("options").Id;
+		symbol_option = SymbolTable.StringToId("option").Id;
+		symbol_JustifiedLabel = SymbolTable.StringToId("JustifiedLabel").Id;
+		symbol_openfileclick = SymbolTable.StringToId("openfileclick").Id;
+		symbol_progress = SymbolTable.StringToId("progress").Id;
+		symbol_saving = SymbolTable.StringToId("saving").Id;
+		symbol_click = SymbolTable.StringToId("click").Id;
+		symbol_Application = SymbolTable.StringToId("Application").Id;
+		symbol_OpenFileDialog = SymbolTable.StringToId("OpenFileDialog").Id;
+		symbol_open = SymbolTable.StringToId("open").Id;
+		symbol_str = SymbolTable.StringToId("str").Id;
+		symbol_MessageBox = SymbolTable.StringToId("MessageBox").Id;
+		Int0 = 0;
+		Int1 = 1;
+		Int2 = 2;
+		Int3 = 3;
+		Int4 = 4;
+		Int5 = 5;
+		// Labels start at XLabelsInitial; boxes start at XBoxesInitial, past the labels' default
+		// width of 100. Row n lies at YOffset + n * RowHeight, and Convert below the last row.
+		XLabelsInitial = 10;
+		XBoxesInitial = 120;
+		BoxWidthInitial = 250;
+		YOffset = 25;
+		RowHeight = 30;
+		ExecuteButtonX = 120;
+		ExecuteButtonY = 210;
+		FormWidth = 440;
+		FormHeight = 290;
+		__doc__ = new BuiltinWrapper();
+		open = new BuiltinWrapper();
+		str = new BuiltinWrapper();
+	}
+
 	public main() {
 	}
 
@@ -780,7 +863,7 @@ public class main : CompiledModule {
 	/// their wrapper's CurrentValue, so a rebinding is seen by every caller that reads
 	/// CurrentValue.
 	/// </summary>
-	public virtual bool TrySetExtraValue(SymbolId name, object value) {
+	public override bool TrySetExtraValue(SymbolId name, object value) {
 		object wrapperValue;
 		if (DocSymbolId == name.Id) {
 			wrapperValue = value;
