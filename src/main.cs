@@ -59,6 +59,7 @@ public class main : CompiledModule {
 	public static BuiltinWrapper open;
 	public static BuiltinWrapper str;
 	public static object MessageBox;
+	public static object DialogResult;
 	static int symbol_AddReferenceByPartialName;
 	internal static readonly object XBoxesInitial;
 	internal static readonly object XLabelsInitial;
@@ -86,10 +87,12 @@ public class main : CompiledModule {
 	static int symbol_SelectedItem;
 	internal static readonly object Int5;
 	static int symbol_ShowDialog;
+	static int symbol_OK;
 	static int symbol_FileName;
 	static int symbol_close;
 	static int symbol_find;
 	static int symbol_lower;
+	static int symbol_replace;
 	static int symbol_Show;
 	static int symbol_Click;
 	static int symbol_Run;
@@ -134,6 +137,7 @@ public class main : CompiledModule {
 	static int symbol_open;
 	static int symbol_str;
 	static int symbol_MessageBox;
+	static int symbol_DialogResult;
 	public static SymbolId[] ExtraKeysCache;
 
 	static main() {
@@ -149,10 +153,12 @@ public class main : CompiledModule {
 		symbol_Items = SymbolTable.StringToId("Items").Id;
 		symbol_SelectedItem = SymbolTable.StringToId("SelectedItem").Id;
 		symbol_ShowDialog = SymbolTable.StringToId("ShowDialog").Id;
+		symbol_OK = SymbolTable.StringToId("OK").Id;
 		symbol_FileName = SymbolTable.StringToId("FileName").Id;
 		symbol_close = SymbolTable.StringToId("close").Id;
 		symbol_find = SymbolTable.StringToId("find").Id;
 		symbol_lower = SymbolTable.StringToId("lower").Id;
+		symbol_replace = SymbolTable.StringToId("replace").Id;
 		symbol_Show = SymbolTable.StringToId("Show").Id;
 		symbol_Click = SymbolTable.StringToId("Click").Id;
 		symbol_Run = SymbolTable.StringToId("Run").Id;
@@ -197,6 +203,7 @@ public class main : CompiledModule {
 		symbol_open = SymbolTable.StringToId("open").Id;
 		symbol_str = SymbolTable.StringToId("str").Id;
 		symbol_MessageBox = SymbolTable.StringToId("MessageBox").Id;
+		symbol_DialogResult = SymbolTable.StringToId("DialogResult").Id;
 		Int0 = 0;
 		Int1 = 1;
 		Int2 = 2;
@@ -468,7 +475,7 @@ public class main : CompiledModule {
 		object dialog;
 		dialog = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(OpenFileDialog, myModule__py, "OpenFileDialog"));
 
-		if (Ops.IsTrue(Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, dialog, new SymbolId(symbol_ShowDialog))))) {
+		if (Ops.EqualRetBool(Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, dialog, new SymbolId(symbol_ShowDialog))), Ops.GetAttr((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(DialogResult, myModule__py, "DialogResult"), new SymbolId(symbol_OK)))) {
 			Ops.SetAttrStackHelper(Ops.GetAttr((ICallerContext)myModule__py, dialog, new SymbolId(symbol_FileName)), Ops.CheckInitializedOrBuiltin(FilenameBox, myModule__py, "FilenameBox"), new SymbolId(symbol_Text), myModule__py);
 
 			// The output name is suggested only for names ending in exactly ".txt", compared
@@ -481,10 +488,11 @@ public class main : CompiledModule {
 				Ops.SetAttrStackHelper(Ops.Add(Ops.GetIndex(Ops.GetAttr((ICallerContext)myModule__py, dialog, new SymbolId(symbol_FileName)), Ops.MakeSlice(null, Ops.Negate(Int4), null)), ".rtf"), Ops.CheckInitializedOrBuiltin(OutputFilenameBox, myModule__py, "OutputFilenameBox"), new SymbolId(symbol_Text), myModule__py);
 
 			}
+		} else {
+			// A cancelled dialog changes nothing.
+			return null;
 		}
-		// The file is read from the filename box, not from the dialog, so this runs even when the
-		// dialog was cancelled. With an empty or stale box, open raises, and no try block here
-		// catches it.
+		// The file is read from the filename box, which now holds the chosen name.
 		f = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(open.CurrentValue, myModule__py, "open"), Ops.GetAttr((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(FilenameBox, myModule__py, "FilenameBox"), new SymbolId(symbol_Text)));
 
 		object firstLine;
@@ -582,9 +590,8 @@ public class main : CompiledModule {
 		// recognise.
 		rtf = Ops.Add(Ops.Add("{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang2057{\\fonttbl{\\f0\\f", fontName), ";}}\n");
 
-		// Title and author are inserted verbatim. A backslash or brace in either box is not
-		// escaped and becomes part of the RTF markup.
-		rtf = Ops.InPlaceAdd(rtf, Ops.Add(Ops.Add(Ops.Add(Ops.Add("{\\info{\\title ", title), "}{\\author "), author), "}}\n"));
+		// Title and author have each backslash and brace escaped, so they stay text in the RTF.
+		rtf = Ops.InPlaceAdd(rtf, Ops.Add(Ops.Add(Ops.Add(Ops.Add("{\\info{\\title ", Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, title, new SymbolId(symbol_replace)), "\\", "\\\\"), new SymbolId(symbol_replace)), "{", "\\{"), new SymbolId(symbol_replace)), "}", "\\}")), "}{\\author "), Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, author, new SymbolId(symbol_replace)), "\\", "\\\\"), new SymbolId(symbol_replace)), "{", "\\{"), new SymbolId(symbol_replace)), "}", "\\}")), "}}\n"));
 
 		// The comparison is against the exact item text "Justified". If that string is renamed in
 		// options, every document silently becomes left-aligned (\ql).
@@ -628,9 +635,8 @@ public class main : CompiledModule {
 				}
 				// Every line, blank ones included, has its last character, the newline, replaced
 				// by a space so wrapped lines flow together. A final line without a newline loses
-				// its last real character. Text is not RTF-escaped, so backslashes and braces in
-				// the book pass into the markup.
-				rtf = Ops.InPlaceAdd(rtf, Ops.Add(Ops.GetIndex(line, Ops.MakeSlice(null, Ops.Negate(Int1), null)), " "));
+				// its last real character. Backslashes and braces are escaped, as in the title.
+				rtf = Ops.InPlaceAdd(rtf, Ops.Add(Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.CallWithContext((ICallerContext)myModule__py, Ops.GetAttr((ICallerContext)myModule__py, Ops.GetIndex(line, Ops.MakeSlice(null, Ops.Negate(Int1), null)), new SymbolId(symbol_replace)), "\\", "\\\\"), new SymbolId(symbol_replace)), "{", "\\{"), new SymbolId(symbol_replace)), "}", "\\}"), " "));
 
 			}
 		}
@@ -854,6 +860,10 @@ public class main : CompiledModule {
 			ret = MessageBox;
 			return true;
 		}
+		if (symbol_DialogResult == name.Id) {
+			ret = DialogResult;
+			return true;
+		}
 		ret = null;
 		return false;
 	}
@@ -1042,6 +1052,10 @@ public class main : CompiledModule {
 		}
 		if (symbol_MessageBox == name.Id) {
 			MessageBox = value;
+			return true;
+		}
+		if (symbol_DialogResult == name.Id) {
+			DialogResult = value;
 			return true;
 		}
 		return false;

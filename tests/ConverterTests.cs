@@ -111,6 +111,7 @@ public class ConverterTests {
 				name.Text = book;
 				dialog.AcceptButton.PerformClick();
 			});
+			Click(main.FileOpenButton, dialog => dialog.CancelButton.PerformClick());
 			Assert.Equal(book, Text(main.FilenameBox));
 			Assert.Equal(title, Text(main.TitleBox));
 			Assert.Equal(author, Text(main.AuthorBox));
@@ -124,10 +125,10 @@ public class ConverterTests {
 	public void ConvertWritesTheRtfFile(string font, string style, string family, string alignment) {
 		string book = Path.Combine(folder, "emma.txt");
 		string output = Path.Combine(folder, "emma.rtf");
-		File.WriteAllBytes(book, Latin1.GetBytes("The Project Gutenberg EBook of Emma, by Jane Austen\n\nEmma Woodhouse, handsome, clever, and rich,\nwith a comfortable home, caf\u00e9\n"));
+		File.WriteAllBytes(book, Latin1.GetBytes("The Project Gutenberg EBook of Emma, by Jane Austen\n\nEmma Woodhouse, handsome, clever, and rich {sic},\nwith a comfortable home \\ caf\u00e9\n"));
 		Run(() => {
 			Form form = (Form)main.MainForm;
-			Fill(book, "Emma", "Jane Austen", output);
+			Fill(book, "Emma {I}", "Jane Austen", output);
 			((ComboBox)main.FontBox).SelectedItem = font;
 			((ComboBox)main.JustifiedBox).SelectedItem = style;
 			StringBuilder titles = new StringBuilder();
@@ -136,7 +137,7 @@ public class ConverterTests {
 			Assert.Equal("Processing line number 2;Saving file;Gutenburg Converter;", titles.ToString());
 			Assert.All(new[] { main.FilenameBox, main.TitleBox, main.AuthorBox, main.OutputFilenameBox }, box => Assert.Equal("", Text(box)));
 		});
-		Assert.Equal(Latin1.GetBytes("{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang2057{\\fonttbl{\\f0" + family + ";}}\n{\\info{\\title Emma}{\\author Jane Austen}}\n" + alignment + "\nThe Project Gutenberg EBook of Emma, by Jane Austen \\par\n\\par\n Emma Woodhouse, handsome, clever, and rich, with a comfortable home, caf\u00e9 \n}"), File.ReadAllBytes(output));
+		Assert.Equal(Latin1.GetBytes("{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang2057{\\fonttbl{\\f0" + family + ";}}\n{\\info{\\title Emma \\{I\\}}{\\author Jane Austen}}\n" + alignment + "\nThe Project Gutenberg EBook of Emma, by Jane Austen \\par\n\\par\n Emma Woodhouse, handsome, clever, and rich \\{sic\\}, with a comfortable home \\\\ caf\u00e9 \n}"), File.ReadAllBytes(output));
 	}
 
 	[Fact]

@@ -398,6 +398,10 @@ namespace IronPython.Runtime.Operations {
 		public string lower() {
 			return value.ToLowerInvariant();
 		}
+
+		public string replace(string old, string @new) {
+			return value.Replace(old, @new);
+		}
 	}
 
 	/// <summary>
