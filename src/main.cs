@@ -235,9 +235,7 @@ public class main : CompiledModule {
 	/// name is read through CheckInitializedOrBuiltin, which fails on a name not yet set.
 	/// </summary>
 	public virtual void Initialize() {
-		object docValue;
-		docValue = null;
-		__doc__.CurrentValue = docValue;
+		__doc__.CurrentValue = null;
 		clr = Ops.Import(myModule__py, "clr");
 
 		// References must be added before the ImportStar calls below. Otherwise the Windows Forms
@@ -685,7 +683,7 @@ public class main : CompiledModule {
 	/// </summary>
 	public virtual bool TryGetExtraValue(SymbolId name, out object ret) {
 		if (DocSymbolId == name.Id) {
-			ret = (object)__doc__.currentValue;
+			ret = __doc__.currentValue;
 			return true;
 		}
 		if (NameSymbolId == name.Id) {
@@ -849,11 +847,11 @@ public class main : CompiledModule {
 			return true;
 		}
 		if (symbol_open == name.Id) {
-			ret = (object)open.currentValue;
+			ret = open.currentValue;
 			return true;
 		}
 		if (symbol_str == name.Id) {
-			ret = (object)str.currentValue;
+			ret = str.currentValue;
 			return true;
 		}
 		if (symbol_MessageBox == name.Id) {
@@ -874,10 +872,8 @@ public class main : CompiledModule {
 	/// CurrentValue.
 	/// </summary>
 	public override bool TrySetExtraValue(SymbolId name, object value) {
-		object wrapperValue;
 		if (DocSymbolId == name.Id) {
-			wrapperValue = value;
-			__doc__.CurrentValue = wrapperValue;
+			__doc__.CurrentValue = value;
 			return true;
 		}
 		if (NameSymbolId == name.Id) {
@@ -1041,13 +1037,11 @@ public class main : CompiledModule {
 			return true;
 		}
 		if (symbol_open == name.Id) {
-			wrapperValue = value;
-			open.CurrentValue = wrapperValue;
+			open.CurrentValue = value;
 			return true;
 		}
 		if (symbol_str == name.Id) {
-			wrapperValue = value;
-			str.CurrentValue = wrapperValue;
+			str.CurrentValue = value;
 			return true;
 		}
 		if (symbol_MessageBox == name.Id) {
