@@ -62,7 +62,7 @@ public class main : CompiledModule {
 	public static object DialogResult;
 	static int symbol_AddReferenceByPartialName;
 	internal static readonly object XBoxesInitial;
-	internal static readonly object XLabelsInitial;
+	internal static readonly object Int10;
 	internal static readonly object BoxWidthInitial;
 	internal static readonly object YOffset;
 	internal static readonly object RowHeight;
@@ -210,9 +210,9 @@ public class main : CompiledModule {
 		Int3 = 3;
 		Int4 = 4;
 		Int5 = 5;
-		// Labels start at XLabelsInitial; boxes start at XBoxesInitial, past the labels' default
-		// width of 100. Row n lies at YOffset + n * RowHeight, and Convert below the last row.
-		XLabelsInitial = 10;
+		Int10 = 10;
+		// Labels start at x 10; boxes start at XBoxesInitial, past the labels' default width
+		// of 100. Row n lies at YOffset + n * RowHeight, and Convert below the last row.
 		XBoxesInitial = 120;
 		BoxWidthInitial = 250;
 		YOffset = 25;
@@ -249,7 +249,7 @@ public class main : CompiledModule {
 		Ops.ImportStar(myModule__py, "System.Drawing");
 
 		XBoxes = XBoxesInitial;
-		XLabels = XLabelsInitial;
+		XLabels = Int10;
 		BoxWidth = BoxWidthInitial;
 
 		FunctionCode code;
@@ -261,10 +261,9 @@ public class main : CompiledModule {
 
 		MainForm = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Form, myModule__py, "Form"));
 
-		// XLabelsInitial is passed here as the font size, tying the font size to the label x
-		// constant. Note the loop below reuses the module name "font", overwriting this Font
+		// A 10-point Verdana. The loop below reuses the module name "font", overwriting this Font
 		// object with the last family string.
-		font = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Font, myModule__py, "Font"), "Verdana", XLabelsInitial);
+		font = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Font, myModule__py, "Font"), "Verdana", Int10);
 
 		Ops.SetAttrStackHelper("Gutenburg Converter", Ops.CheckInitializedOrBuiltin(MainForm, myModule__py, "MainForm"), new SymbolId(symbol_Text), myModule__py);
 
@@ -297,10 +296,8 @@ public class main : CompiledModule {
 
 		FileOpenButton = Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Button, myModule__py, "Button"));
 
-		// The browse button sits right of the filename box, at XBoxes + BoxWidth + XLabelsInitial.
-		// It reuses the label x constant as a gap, so changing XLabels' initial value also moves
-		// this button.
-		Ops.SetAttrStackHelper(Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Point, myModule__py, "Point"), Ops.Add(Ops.Add(Ops.CheckInitializedOrBuiltin(XBoxes, myModule__py, "XBoxes"), Ops.CheckInitializedOrBuiltin(BoxWidth, myModule__py, "BoxWidth")), XLabelsInitial), Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(GetY, myModule__py, "GetY"), Int0)), Ops.CheckInitializedOrBuiltin(FileOpenButton, myModule__py, "FileOpenButton"), new SymbolId(symbol_Location), myModule__py);
+		// The browse button sits right of the filename box, 10 pixels past its end.
+		Ops.SetAttrStackHelper(Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(Point, myModule__py, "Point"), Ops.Add(Ops.Add(Ops.CheckInitializedOrBuiltin(XBoxes, myModule__py, "XBoxes"), Ops.CheckInitializedOrBuiltin(BoxWidth, myModule__py, "BoxWidth")), Int10), Ops.CallWithContext((ICallerContext)myModule__py, Ops.CheckInitializedOrBuiltin(GetY, myModule__py, "GetY"), Int0)), Ops.CheckInitializedOrBuiltin(FileOpenButton, myModule__py, "FileOpenButton"), new SymbolId(symbol_Location), myModule__py);
 
 		Ops.SetAttrStackHelper("...", Ops.CheckInitializedOrBuiltin(FileOpenButton, myModule__py, "FileOpenButton"), new SymbolId(symbol_Text), myModule__py);
 
